@@ -129,7 +129,7 @@ public class EndMng : MonoBehaviour {
 			// KeyNumber lives in PlayerPrefs, so the decrement is written straight away.
 			--GlobelData.KeyNumber;
 			if(this.gameObject.activeSelf){
-				if(PlayerPrefs.GetInt("grade"+levelName) == 0){
+				if(PlayerPrefs.GetInt("grade"+tempNextLevelName) == 0){
 					PlayerPrefs.SetInt("grade"+tempNextLevelName,1);
 				}
 				StartCoroutine("BtnNextLevelClick");
