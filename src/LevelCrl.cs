@@ -7,8 +7,7 @@ public class LevelCrl : MonoBehaviour {
 	public GameObject[] choseObjs;
 
 	/// <summary>
-	/// The handler is added on every enable and never removed, so each reopen adds one more
-	/// subscription.
+	/// The handler is added on every enable and removed on disable.
 	/// </summary>
 	void OnEnable () {
 		btn_BackToViewLevel.OnClick+=Btn_BackToViewLevel_Click;
@@ -30,6 +29,7 @@ public class LevelCrl : MonoBehaviour {
 	/// Hides every pack panel on disable, so the next open starts with none showing.
 	/// </summary>
 	void OnDisable(){
+		btn_BackToViewLevel.OnClick-=Btn_BackToViewLevel_Click;
 		SetObjsInactive();
 	}
 }

@@ -75,7 +75,7 @@ public class Running : MonoBehaviour
 	void Update ()
 	{
 		if (!GlobelData.isComputer) {
-			if (Input.touchCount > 0 && (Input.GetTouch (0).position.x >= -3.5f || Input.GetTouch (0).position.y <= 2f)) {
+			if (Input.touchCount > 0 && (Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position).x >= -3.5f || Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position).y <= 2f)) {
 				if (Input.GetTouch (0).phase == TouchPhase.Began) {
 					handCircle.SetActive (true);
 				}
@@ -95,7 +95,7 @@ public class Running : MonoBehaviour
 				}
 			}
 
-			if (Input.touchCount > 1 && (Input.GetTouch (1).position.x >= -3.5f || Input.GetTouch (1).position.y <= 2f)) {
+			if (Input.touchCount > 1 && (Camera.main.ScreenToWorldPoint (Input.GetTouch (1).position).x >= -3.5f || Camera.main.ScreenToWorldPoint (Input.GetTouch (1).position).y <= 2f)) {
 				if (Input.GetTouch (1).phase == TouchPhase.Began) {
 					if (handCircle.activeSelf) {
 						handCircle2.SetActive (true);
