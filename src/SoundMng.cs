@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class SoundMng : MonoBehaviour {
 	public AudioClip[] sound;
-	private AudioSource[] Sound;
+	private AudioSource[] audioSources;
 
 	private static SoundMng instance;
 	public static SoundMng Instance{get{return instance;}}
@@ -14,38 +14,34 @@ public class SoundMng : MonoBehaviour {
 
 	void Awake(){
 		instance = this;
-		Sound = new AudioSource[sound.Length];
+		audioSources = new AudioSource[sound.Length];
 		for(int i = 0;i<sound.Length;i++){
-			Sound[i] = gameObject.AddComponent<AudioSource>();
-			Sound[i].clip = sound[i];
+			audioSources[i] = gameObject.AddComponent<AudioSource>();
+			audioSources[i].clip = sound[i];
 		}
-		// The first two clips are background music and loop. At least five clips are needed for
-		// the index 4 line.
+		// The first two clips are background music and loop. The inPocket line needs at least five clips.
 		for(int v = 0;v<2;v++){
-			Sound[v].loop = true;
+			audioSources[v].loop = true;
 		}
-		for(int v = 2;v<Sound.Length;v++){
-			Sound[v].volume = 0.4f;
+		for(int v = 2;v<audioSources.Length;v++){
+			audioSources[v].volume = 0.4f;
 		}
-		Sound [4].volume = 0.1f;//inPocket
+		audioSources[(int)soundName.inPocket].volume = 0.1f;
 	}
 	public void Play(soundName sd){
-		int i = (int)sd;
 		// With music off, Play, Stop and Pause all do nothing.
 		if (GlobelData.canPlayMusic) {
-			Sound [i].Play ();
+			audioSources[(int)sd].Play ();
 		}
 	}
 	public void Stop(soundName sd){
-		int i = (int)sd;
 		if (GlobelData.canPlayMusic) {
-			Sound[i].Stop();
+			audioSources[(int)sd].Stop();
 		}
 	}
 	public void Pause(soundName sd){
-		int i = (int)sd;
 		if (GlobelData.canPlayMusic) {
-			Sound[i].Pause();
+			audioSources[(int)sd].Pause();
 		}
 	}
 	void Update(){
