@@ -40,17 +40,16 @@ public class GlobelData {
 	}
 
 	private void SetData(){
-		// Loop bounds must equal the array lengths. Hashtable.Add throws on a duplicate level
-		// name.
-		for( int i = 1;i<11;i++){
+		// Hashtable.Add throws on a duplicate level name.
+		for( int i = 1;i<greenData.Length+1;i++){
 			string name = "green"+i.ToString();
 			this.gradeAssessData.Add(name,greenData[i-1]);
 		}
-		for(int i = 1;i<16;i++){
+		for(int i = 1;i<orangeData.Length+1;i++){
 			string name = "orange"+i.ToString();
 			this.gradeAssessData.Add(name,orangeData[i-1]);
 		}
-		for(int i = 1;i<9;i++){
+		for(int i = 1;i<pinkData.Length+1;i++){
 			string name = "pink"+i.ToString();
 			this.gradeAssessData.Add(name,pinkData[i-1]);
 		}
@@ -61,7 +60,7 @@ public class GlobelData {
 
 		string[] idStr = {"AH99H","B2TSB","CDXD6","DLJQO","EQAKS","F0QEE","G6FP1","HCGW1","IPQ9T","J52QB","KG64U","LK5MK","MBAQ9","N95GS","OSJ0A","P49X7","QI9BA","RK324","SMXJF","THG5B","UF0LT","VXH9M","WBKFH","X17PK","YCQ22","ZPP3N","0CSLB","1FWC7","272GE","3OFLC","42V4W","5WCGM","60QJD","7LLIS","8PC5N","9MLUQ"};
 		// Codes are keyed 0 to 35, and GetIDBynum throws for any other number.
-		for(int i= 0;i<36;i++){
+		for(int i= 0;i<idStr.Length;i++){
 			shareID.Add(i,idStr[i]);
 		}
 	}
