@@ -40,16 +40,15 @@ public class EndMng : MonoBehaviour {
 		//小关名
 		tempNextLevelName = MainMng.Instance.levelColorNow+((int.Parse(MainMng.Instance.levelNumbNow))+1).ToString();
 		//序列帧动画0
-		Color a;
-		a = new Color();
+		Color color;
 		// Sprites start fully transparent so the end animation can fade them in.
 		for(int i = 0;i<spritesNeedATween.Length;i++){
-			a = spritesNeedATween[i].color;
-			a.a = 0f;
-			spritesNeedATween[i].color = a;
+			color = spritesNeedATween[i].color;
+			color.a = 0f;
+			spritesNeedATween[i].color = color;
 		}
 		//获取相关数据 进行相关数据存储
-		isPassed = (Running.Instance.JudgeLevelPass()?true:false);
+		isPassed = Running.Instance.JudgeLevelPass();
 		string level_color = "0";
 		// levelName is pack+number, e.g. "green3", and tempNextLevelName is then "green4".
 		levelName = MainMng.Instance.levelColorNow+MainMng.Instance.levelNumbNow;
@@ -189,13 +188,12 @@ public class EndMng : MonoBehaviour {
 	}
 	//点击下一关按钮
 	private void ChoseNextLevelBasedOnNow(string nowColor,string nowNum){
-		int tempNum = int.Parse (nowNum);
-		MainMng.Instance.ChoseLevel (nowColor, (tempNum + 1).ToString());
+		MainMng.Instance.ChoseLevel (nowColor, (int.Parse (nowNum) + 1).ToString());
 	}
 	//过关
 	IEnumerator AnimateEndView_success(){
 		passedObj.SetActive (true);
-		iTween.MyFadeTo (passedObj.gameObject, 1, 1.5f);
+		iTween.MyFadeTo (passedObj, 1, 1.5f);
 		//动画时间
 		yield return new WaitForSeconds(1.5f);
 
@@ -250,7 +248,7 @@ public class EndMng : MonoBehaviour {
 	//未过关
 	IEnumerator AnimateEndView_failed(){
 		failedObj.SetActive (true);
-		iTween.MyFadeTo (failedObj.gameObject, 1, 1.5f);
+		iTween.MyFadeTo (failedObj, 1, 1.5f);
 		yield return new WaitForSeconds(1.5f);
 
 		StartCoroutine("LaterWhite");
@@ -267,6 +265,6 @@ public class EndMng : MonoBehaviour {
 		yield return null;
 		CanClickMng.Instance.Enable_Click ();
 		whiteObj_child_Move.SetActive (true);
-		iTween.MoveFrom(whiteObj_child_Move.gameObject,iTween.Hash("time",1f,"position",new Vector3(12.0f,-2.081575f,0),"islocal",true));
+		iTween.MoveFrom(whiteObj_child_Move,iTween.Hash("time",1f,"position",new Vector3(12.0f,-2.081575f,0),"islocal",true));
 	}
 }

@@ -54,11 +54,11 @@ public class MainMng : MonoBehaviour {
 			levelBatch = new GameObject();
 			levelBatch.transform.parent = RunningGame.transform;
 			levelBatch.name = "levelBatch";
-			levelColorNow = target.sprites[0].CurrentSprite.name.ToString();
-			levelNumbNow = target.levelTextMesh.text.ToString();
+			levelColorNow = target.sprites[0].CurrentSprite.name;
+			levelNumbNow = target.levelTextMesh.text;
 			// Resource path is pack/pack+number, e.g. "green/green3", so the sprite name must
 			// equal the pack name.
-			string path = target.sprites[0].CurrentSprite.name.ToString()+"/"+target.sprites[0].CurrentSprite.name.ToString()+target.levelTextMesh.text.ToString();
+			string path = target.sprites[0].CurrentSprite.name+"/"+target.sprites[0].CurrentSprite.name+target.levelTextMesh.text;
 			GameObject source = (GameObject)Resources.Load(path);
 			print(path);
 			GameObject go = Instantiate(source) as GameObject;

@@ -305,10 +305,8 @@ public class ScrollCrl : MonoBehaviour {
 		}
 	}
 	void Btn_InviteSubmit(){
-		string shareCode=GlobelData.shareCode;
 		// On a match the Secret pack opens and its unlock is saved.
-		bool isPass =GlobelData.instance.isContained(inviteCode,shareCode);
-		if(isPass){
+		if(GlobelData.instance.isContained(inviteCode,GlobelData.shareCode)){
 			ViewToChoseLevelById(3);
 			inviteCodeInputObj.SetActive(false);
 			isInviteInput=false;

@@ -39,7 +39,7 @@ public class ViewMng : MonoBehaviour {
 	//init
 	private void Init(){
 		// A missing key reads as 0, so this is true only on the first run.
-		bool isFirstIn = ((PlayerPrefs.GetInt ("isFirstTime") == 0) ? true : false);
+		bool isFirstIn = PlayerPrefs.GetInt ("isFirstTime") == 0;
 		if (isFirstIn) {
 			// The first run grants one key.
 			GlobelData.KeyNumber = 1;
