@@ -45,7 +45,7 @@ public class ChoseBase : MonoBehaviour
 		yield break;
 	}
 
-	protected void SetAallButtonInactive(){
+	protected void SetAllButtonInactive(){
 		for(int i=0;i<buttons.Length;i++){
 			buttons[i].SetActive(false);
 		}

@@ -145,10 +145,10 @@ public class EndMng : MonoBehaviour {
 		this.QuickPassObj.SetActive (false);
 	}
 	IEnumerator BtnNextLevelClick(){
-		int nextLevelNum = GlobelData.instance.GetDataByLevelName(MainMng.Instance.levelColorNow+((int.Parse(MainMng.Instance.levelNumbNow))+1).ToString());
+		int nextLevelGrade = GlobelData.instance.GetDataByLevelName(MainMng.Instance.levelColorNow+((int.Parse(MainMng.Instance.levelNumbNow))+1).ToString());
 		// A target of 0 means this pack has no next level. Go back to the chooser and scroll to
 		// the pack's module; red has no module to scroll to.
-		if(nextLevelNum == 0){
+		if(nextLevelGrade == 0){
 			print ("没有下一关了....");
 			MyCameraFad.Instance.MyCameraChange();
 			yield return new WaitForSeconds(0.8f);

@@ -16,7 +16,7 @@ public class FunnyChose : ChoseBase
 	
 	
 	public override IEnumerator laterStart(){
-		SetAallButtonInactive();
+		SetAllButtonInactive();
 		// Drops the buttons in row by row, each 0.2 s apart, starting with buttons 15 to 11, then
 		// 6 to 10 left to right, then 5 to 1.
 		for(int i=15;i>10;i--){

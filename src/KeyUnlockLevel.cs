@@ -4,7 +4,7 @@ public class KeyUnlockLevel : MonoBehaviour {
 	public static KeyUnlockLevel instance;
 	public GameObject BuyObj;
 	public tk2dTextMesh keynum;
-	ChoseButton choseI;
+	ChoseButton choseBtn;
 	/// <summary>
 	/// The last enabled instance becomes the static one that btn_level reaches.
 	/// </summary>
@@ -22,8 +22,8 @@ public class KeyUnlockLevel : MonoBehaviour {
 	/// joins the sprite name with the level text.
 	/// </summary>
 	void Btn_SureBuy(){
-		string colorTmp=choseI.sprites[0].CurrentSprite.name;
-		string levelid=choseI.levelTextMesh.text;
+		string colorTmp=choseBtn.sprites[0].CurrentSprite.name;
+		string levelid=choseBtn.levelTextMesh.text;
 		if(GlobelData.KeyNumber>=1){
 			GlobelData.KeyNumber--;
 			RefreshTm();
@@ -32,7 +32,7 @@ public class KeyUnlockLevel : MonoBehaviour {
 			if(PlayerPrefs.GetInt("grade"+colorTmp+levelid)==0){
 				PlayerPrefs.SetInt("grade"+colorTmp+levelid,1);
 			}
-			MainMng.Instance.ChoseLevel(choseI);
+			MainMng.Instance.ChoseLevel(choseBtn);
 		}else{
 			BuyObj.SetActive(true);
 		}
@@ -45,7 +45,7 @@ public class KeyUnlockLevel : MonoBehaviour {
 	/// Must be called before Btn_SureBuy, which reads the stored button.
 	/// </summary>
 	public void OpenLevel(ChoseButton chose){
-		this.choseI=chose;
+		this.choseBtn=chose;
 
 	}
 }

@@ -15,7 +15,7 @@ public class MagicChose : ChoseBase
 	
 	
 	public override IEnumerator laterStart(){
-		SetAallButtonInactive();
+		SetAllButtonInactive();
 		// Same drop order as FunnyChose: 15 to 11, then 6 to 10, then 5 to 1, 0.2 s apart, so at
 		// least 15 buttons are needed.
 		for(int i=15;i>10;i--){

@@ -36,7 +36,7 @@ public class MainMng : MonoBehaviour {
 		this.RunningGame.SetActive (false);
 		this.BuyKey.SetActive (false);
 	}
-	public void DestoryLevel(){
+	public void DestroyLevel(){
 		Destroy(levelBatch);
 	}
 	//chose level from toggle

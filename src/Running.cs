@@ -61,14 +61,14 @@ public class Running : MonoBehaviour
 		SoundMng.Instance.Play (SoundMng.soundName.bg_main);
 		SoundMng.Instance.Stop (SoundMng.soundName.bg_enter);
 		CanClickMng.Instance.Enable_Click ();
-		btn_Pause.OnClick += Btn_Pause_CLick;
+		btn_Pause.OnClick += Btn_Pause_Click;
 		RefreshTm ();
 	}
 
 	void OnDisable ()
 	{
 
-		btn_Pause.OnClick -= Btn_Pause_CLick;
+		btn_Pause.OnClick -= Btn_Pause_Click;
 	}
  
 
@@ -177,7 +177,7 @@ public class Running : MonoBehaviour
 		endObj.SetActive (true);
 	}
 
-	private void Btn_Pause_CLick ()
+	private void Btn_Pause_Click ()
 	{
 		Time.timeScale = 0;
 		pauseObj.SetActive (true);
@@ -202,7 +202,7 @@ public class Running : MonoBehaviour
 		scoreTextMesh.text = scoreInGame.ToString ();
 		circleList.Clear ();
 		fastenerList.Clear ();
-		MainMng.Instance.DestoryLevel ();
+		MainMng.Instance.DestroyLevel ();
 	}
 
 	public void RefreshTm ()

@@ -323,7 +323,7 @@ public class ScrollCrl : MonoBehaviour {
 	void OnGUI(){
 		if(inviteCodeInputObj.activeSelf){
 			GUI.skin=sKinn;
-			inviteCode=GUI.TextField(screenRect,ExchangeBS( inviteCode));
+			inviteCode=GUI.TextField(screenRect,ToUpperCase( inviteCode));
 			inviteCodeTM.text=inviteCode;
 		}
 	}
@@ -343,12 +343,12 @@ public class ScrollCrl : MonoBehaviour {
 		float height=bgInviteSprite.renderer.bounds.extents.y*proportion;
 		print(bgInviteSprite.renderer.bounds);
 		UnityEngine.Vector3 tempCenter=bgInviteSprite.renderer.bounds.center;
-		UnityEngine.Vector3 xyPositionInWolld=
+		UnityEngine.Vector3 xyPositionInWorld=
 			new UnityEngine.Vector3(
 					tempCenter.x-bgInviteSprite.renderer.bounds.extents.x,
 					tempCenter.y+bgInviteSprite.renderer.bounds.extents.y,
 					0);
-		UnityEngine.Vector3 xyPositionInScreen=Camera.main.WorldToScreenPoint(xyPositionInWolld);
+		UnityEngine.Vector3 xyPositionInScreen=Camera.main.WorldToScreenPoint(xyPositionInWorld);
 		// GUI y runs downward from the top, while screen points run upward from the bottom.
 		xyPositionInScreen.y=Screen.height-xyPositionInScreen.y;
 
@@ -359,7 +359,7 @@ public class ScrollCrl : MonoBehaviour {
 			height);
 		print("screenRect   "+screenRect);
 	}
-	string ExchangeBS(string originalString){
+	string ToUpperCase(string originalString){
 		string resultString=string.Empty;
 		char  tempChar='a';
 		for(int i=0;i<originalString.Length;i++){

@@ -16,7 +16,7 @@ public class SecretChose : ChoseBase
 	
 	
 	public override IEnumerator laterStart(){
-		SetAallButtonInactive();
+		SetAllButtonInactive();
 		// Fills the bottom row 8 to 5, then the top row 1 to 4, 0.2 s apart, each falling 5.6
 		// units over 1.4 s.
 		for(int i=8;i>4;i--){

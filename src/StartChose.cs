@@ -13,7 +13,7 @@ public class StartChose : ChoseBase
 	
 	
 	public override IEnumerator laterStart(){
-		SetAallButtonInactive();
+		SetAllButtonInactive();
 		// Fills buttons 10 to 6, then 1 to 5, 0.2 s apart, each bouncing 5.6 units down over 1.4
 		// s.
 		for(int i=10;i>5;i--){

@@ -18,17 +18,17 @@ public class Statistics {
 	/// Stored grade 0 means locked, 1 unlocked without stars, and 2 to 4 mean one to three stars,
 	/// so grade 4 adds 3.
 	/// </summary>
-	private void AddTotal(ref int StarNum, string color, int degree){
+	private void AddTotal(ref int StarNum, string color, int levelCount){
 		int data = 0;
-		for(int i = 1;i<degree+1;i++){
+		for(int i = 1;i<levelCount+1;i++){
 			data =  PlayerPrefs.GetInt("grade"+color+i);
 			StarNum+=((data == 0)?data:data-1);
 		}
 	}
 
-	public int GetNumStarByColor(string color,int degree){
-		int sta = 0;
-		AddTotal (ref sta, color, degree);
-		return sta;
+	public int GetNumStarByColor(string color,int levelCount){
+		int StarNum = 0;
+		AddTotal (ref StarNum, color, levelCount);
+		return StarNum;
 	}
 }

@@ -26,11 +26,11 @@ public class ViewMng : MonoBehaviour {
 	public void MainToEnter(){
 		StartCoroutine(ChangeView(MainObj,EnterObj));
 	}
-	IEnumerator ChangeView(GameObject origal,GameObject target){
+	IEnumerator ChangeView(GameObject original,GameObject target){
 		MyCameraFad.Instance.MyCameraChange ();
 		yield return new WaitForSeconds(1f);
 		target.SetActive (true);
-		origal.SetActive (false);
+		original.SetActive (false);
 	}
 	public static void Share(){
 		print ("share");

@@ -9,14 +9,14 @@ public class shootCrl : MonoBehaviour {
 
 	public GameObject fastenerPrefs;
 
-	GameObject itemFaster;
+	GameObject itemFastener;
 	Vector2 originalVelocity; 
 	bool hasShoot;
 	void Start () {
 		CanClickMng.Instance.Enable_Click();
 		// The launch direction points from the rotation marker to the spawn point, at speed 2.
-		Vector3 tempdValue=(originalPosition.position-originalRotation.position);
-		originalVelocity=new Vector2(tempdValue.x,tempdValue.y);
+		Vector3 direction=(originalPosition.position-originalRotation.position);
+		originalVelocity=new Vector2(direction.x,direction.y);
 		originalVelocity.Normalize();
 		originalVelocity*=2;
 
@@ -29,10 +29,10 @@ public class shootCrl : MonoBehaviour {
 		for(int i=0;i<numBall;i++){
 			yield return new WaitForSeconds(0.25f);
 			SoundMng.Instance.Play(SoundMng.soundName.shoot);
-			itemFaster=GameObject.Instantiate(fastenerPrefs,originalPosition.position,originalRotation.rotation) as GameObject;
-			itemFaster.rigidbody2D.velocity=originalVelocity;
+			itemFastener=GameObject.Instantiate(fastenerPrefs,originalPosition.position,originalRotation.rotation) as GameObject;
+			itemFastener.rigidbody2D.velocity=originalVelocity;
 						
-			itemFaster.transform.parent=transform;
+			itemFastener.transform.parent=transform;
 		}
 	}
 	void Update () {

@@ -6,18 +6,18 @@ public class starCrl : MonoBehaviour {
 	public ParticleSystem starParticle;
 	public float rotateSpeed=1;
 	void Start () {
-				StartCoroutine("Step1");
+				StartCoroutine("RotateStep");
 	}
 	
 	/// <summary>
 	/// Turns rotateSpeed degrees every physics step by restarting itself.
 	/// </summary>
-	IEnumerator Step1()
+	IEnumerator RotateStep()
 
 	{
 		transform.Rotate(new Vector3(0,0,rotateSpeed));
 		yield return new WaitForFixedUpdate();
-		StartCoroutine("Step1");
+		StartCoroutine("RotateStep");
 
 	}
 	IEnumerator OnTriggerEnter2D(){
